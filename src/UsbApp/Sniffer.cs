@@ -1918,7 +1918,6 @@ namespace UsbApp
 
                     Center.Text = tmp[0];
                     Span.SelectedIndex = (Int32.Parse(tmp[1]));
-                    ref_lvl.SelectedIndex = Int32.Parse(tmp[3]);
                     oversmpl.SelectedIndex = Int32.Parse(tmp[4]);
                     if(tmp[2]== "1")
                     {
@@ -1928,6 +1927,7 @@ namespace UsbApp
                     {
                         Ext_ATT.Checked = false;
                     }
+                    ref_lvl.SelectedIndex = Int32.Parse(tmp[3]);
                     stop_button_Click(null, null);
                     stop_button.Enabled = true;
                     Control.CheckForIllegalCrossThreadCalls = true;
