@@ -22,6 +22,36 @@ namespace UsbApp.Tests
         }
 
         [Fact]
+        public void Start_streams_sweeps_until_stop_and_repeats_are_answered()
+        {
+            const string started = "Already started.Please stop running first.", stopped = "Already stopped.Ready for start.";
+            Environment.SetEnvironmentVariable("ANALYZER_SIGNALS", "2440:-40");
+            int mark = f.Mark;
+            f.Send("$Start||2440,1,0,6,0");
+            Assert.True(AnalyzerFixture.Wait(() => f.Since(mark).Split(',').Length > 1500, 15));
+            f.Send("$Start||2440,1,0,6,0");
+            Assert.True(Answered(mark, started));
+            f.Send("$Stop||");
+            Assert.True(f.Until(() => f.Get<Button>("stop_button").Text == "Start"));
+            f.Send("$Stop||");
+            Assert.True(Answered(mark, stopped));
+            Assert.True(AnalyzerFixture.CountSweeps(f.Since(mark).Replace(started, "").Replace(stopped, "")) >= 3);
+        }
+
+        [Fact]
+        public void Settings_out_of_range_are_refused_and_start_nothing()
+        {
+            int mark = f.Mark;
+            f.Send("$Start||1,1,0,6,0");
+            Assert.True(Answered(mark, "Sorry but your settings are not acceptable. Refill please!! "));
+            Assert.Equal("Start", f.Ui(() => f.Get<Button>("stop_button").Text));
+            mark = f.Mark;
+            f.Send("$Start||850,6,0,6,0");
+            Assert.True(Answered(mark, "For Span 500MHz and 1000MHz, Start-Stop Frequency Range must be within 0-850MHz or 850MHz-5350MHz. Refill please!! "));
+            Assert.Equal("Start", f.Ui(() => f.Get<Button>("stop_button").Text));
+        }
+
+        [Fact]
         public void External_attenuator_warns_keeps_the_reference_asked_for_and_reads_30_dB_higher()
         {
             f.Ui(() => f.Get<CheckBox>("Ext_ATT").Checked = false);
@@ -36,6 +66,15 @@ namespace UsbApp.Tests
             float[] peak = f.Peak(f.Form.cur_x, f.Form.cur_y);
             Assert.InRange(peak[0], 2439.97f, 2440.03f);
             Assert.InRange(peak[1], -11f, -9f);
+        }
+
+        [Fact]
+        public void A_tone_20_dB_over_the_reference_is_warned_of()
+        {
+            Environment.SetEnvironmentVariable("ANALYZER_SIGNALS", "2440:-20");
+            int mark = f.Mark;
+            f.Send("$Start||2440,1,0,0,0");
+            Assert.True(Answered(mark, "Warning: Real signal amplitude is 20dB bigger than reference level.Device may be damaged."));
         }
     }
 }
