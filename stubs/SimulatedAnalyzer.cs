@@ -143,7 +143,7 @@ namespace UsbLibrary
                 foreach (byte[] report in reports)
                 {
                     Action<SimulatedAnalyzer, byte[], int> handlers = Report;
-                    if (handlers != null && IsRunning(started))
+                    if (handlers != null)
                     {
                         handlers(this, report, started);
                     }
