@@ -96,6 +96,11 @@ namespace UsbApp.Tests
             return (T)Form.Invoke(f);
         }
 
+        public void Ui(MethodInvoker action)
+        {
+            Form.Invoke(action);
+        }
+
         public T Get<T>(string name)
         {
             return (T)typeof(Sniffer).GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
@@ -104,17 +109,16 @@ namespace UsbApp.Tests
         // A WM_DEVICECHANGE message with this wParam reaching the form's WndProc.
         public void DeviceChange(int wParam)
         {
-            Ui(() =>
+            Ui(delegate
             {
                 object[] args = { Message.Create(Form.Handle, 0x0219, (IntPtr)wParam, IntPtr.Zero) };
                 typeof(Sniffer).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
-                return 0;
             });
         }
 
         public void Click(string button)
         {
-            Ui(() => { Get<Button>(button).PerformClick(); return 0; });
+            Ui(delegate { Get<Button>(button).PerformClick(); });
         }
 
         // A folder with lic.dat for the given device serial (zero calibration) and freq_ofst.dat.
@@ -193,13 +197,12 @@ namespace UsbApp.Tests
         {
             Stop();
             Environment.SetEnvironmentVariable("ANALYZER_SIGNALS", signals);
-            Ui(() =>
+            Ui(delegate
             {
                 Get<CheckBox>("Ext_ATT").Checked = false;
                 Get<TextBox>("Center").Text = center;
                 Get<ComboBox>("Span").SelectedIndex = span;
                 Get<Button>("stop_button").PerformClick();
-                return 0;
             });
         }
 
