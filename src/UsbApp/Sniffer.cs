@@ -956,7 +956,7 @@ namespace UsbApp
 
                                 rssi_val += linearity_cal;
 
-                                if (rssi_val > (zGraph.m_fYEndSYS + 20))
+                                if (rssi_val > (zGraph.m_fYEndSYS + 20) && !amp_warning_showed)
                                 {
                                     if (Lis_socket == null || !Lis_socket.Connected)
                                     {
@@ -979,6 +979,7 @@ namespace UsbApp
                                         }
 
                                     }
+                                    amp_warning_showed = true;
                                 }
 
                                 cur_y.RemoveAt(sample_cnt);
@@ -1078,7 +1079,7 @@ namespace UsbApp
                                     linearity_cal = cal_amp[tt];
 
                                 rssi_val += linearity_cal;
-                                if (rssi_val > (zGraph.m_fYEndSYS + 20))
+                                if (rssi_val > (zGraph.m_fYEndSYS + 20) && !amp_warning_showed)
                                 {
                                     if (Lis_socket == null || !Lis_socket.Connected)
                                     {
@@ -1101,6 +1102,7 @@ namespace UsbApp
                                         }
 
                                     }
+                                    amp_warning_showed = true;
                                 }
 
                                 cur_y.Add(rssi_val);//index=sample_cnt;object=rssi_val
@@ -1145,7 +1147,7 @@ namespace UsbApp
 
                                 rssi_val += linearity_cal;
 
-                                if (rssi_val > (zGraph.m_fYEndSYS + 20))
+                                if (rssi_val > (zGraph.m_fYEndSYS + 20) && !amp_warning_showed)
                                 {
                                     if (Lis_socket == null || !Lis_socket.Connected)
                                     {
@@ -1168,6 +1170,7 @@ namespace UsbApp
                                         }
 
                                     }
+                                    amp_warning_showed = true;
                                 }
 
                                 cur_y.Add(rssi_val);//index=sample_cnt;object=rssi_val

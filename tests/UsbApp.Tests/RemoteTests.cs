@@ -69,12 +69,15 @@ namespace UsbApp.Tests
         }
 
         [Fact]
-        public void A_tone_20_dB_over_the_reference_is_warned_of()
+        public void A_tone_20_dB_over_the_reference_is_warned_of_once_a_start()
         {
-            Environment.SetEnvironmentVariable("ANALYZER_SIGNALS", "2440:-20");
+            const string warning = "Warning: Real signal amplitude is 20dB bigger than reference level.Device may be damaged.";
+            Environment.SetEnvironmentVariable("ANALYZER_SIGNALS", "2440:-20;2442.45:-20");
             int mark = f.Mark;
             f.Send("$Start||2440,1,0,0,0");
-            Assert.True(Answered(mark, "Warning: Real signal amplitude is 20dB bigger than reference level.Device may be damaged."));
+            Assert.True(Answered(mark, warning));
+            Assert.True(AnalyzerFixture.Wait(() => f.Since(mark).Split(',').Length > 1500, 15));
+            Assert.Equal(2, f.Since(mark).Split(new[] { warning }, StringSplitOptions.None).Length);
         }
     }
 }
