@@ -1,5 +1,5 @@
 /* Stand-in for Windows' hid.dll (built as libhid.so, which Mono loads for DllImport("hid.dll")).
- * A handle is the address of a function pointer of the simulated device (stubs/UsbLibrary.cs):
+ * A handle is the address of a function pointer of the simulated device (stubs/SimulatedAnalyzer.cs):
  * each call is handed to that device with the number of the request. */
 
 typedef int (*hid_request)(int request, unsigned char *buffer, int length);
