@@ -257,7 +257,7 @@ namespace UsbApp
                 ref_lvl.SelectedIndex = 6;
                 oversmpl.SelectedIndex = 0;
                 Curves.SelectedIndex = 0;
-                Lis = new TcpListener(Globle.Lis_Port);     //在实例化监听端口的时候吧实例化对应的端口号给确定了，总不能一边监听一边让端口随机生成吧
+                Lis = new TcpListener(Globle.Lis_Address, Globle.Lis_Port);     //在实例化监听端口的时候吧实例化对应的端口号给确定了，总不能一边监听一边让端口随机生成吧
 
                 Lis.Start();                                //启动监听
 
@@ -1834,9 +1834,14 @@ namespace UsbApp
             {
                 try
                 {
+                    Socket last = Lis_socket;
                     Lis_socket = Lis.AcceptSocket();//创建连接客户端的socket实例
+                    if (last != null)
+                    {//only the newest client is served.
+                        last.Close();
+                    }
                     Thread th = new Thread(Res_Message);
-                    th.Start();
+                    th.Start(Lis_socket);
                 }
                 catch (Exception)
                 {
@@ -1845,16 +1850,22 @@ namespace UsbApp
             }
         }
 
-        public void Res_Message()
+        public void Res_Message(object client)
         {
-            while (Globle._IsResvice_Message)
+            Socket client_socket = (Socket)client;
+            while (Globle._IsResvice_Message && client_socket == Lis_socket && client_socket.Connected)
             {
                 try
                 {
-                    using (NetworkStream Stream = new NetworkStream(Lis_socket))
+                    using (NetworkStream Stream = new NetworkStream(client_socket))
                     {
                         byte[] bytes = new byte[1024];//用于记录接收客户端信息的字节数组。
                         int len = Stream.Read(bytes, 0, bytes.Length);
+                        if (len == 0)
+                        {//the client has closed the connection.
+                            client_socket.Close();
+                            break;
+                        }
                         string result = Encoding.Default.GetString(bytes, 0, len);
                         string[] Order_Set = result.Split(new string[] { "||" }, StringSplitOptions.RemoveEmptyEntries);
                         Order_Catcher(Order_Set, len);

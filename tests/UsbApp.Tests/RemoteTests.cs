@@ -1,4 +1,6 @@
 using System;
+using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using ZhengJuyin.UI;
@@ -36,6 +38,18 @@ namespace UsbApp.Tests
             f.Send("$Stop||");
             Assert.True(Answered(mark, stopped));
             Assert.True(AnalyzerFixture.CountSweeps(f.Since(mark).Replace(started, "").Replace(stopped, "")) >= 3);
+        }
+
+        [Fact]
+        public void Only_this_machine_is_listened_to_and_a_client_that_leaves_is_let_go()
+        {
+            new ProgramRun(ProgramRun.MakeFolder(AnalyzerFixture.Serial));
+            Assert.Throws<SocketException>(() => new TcpClient("127.0.0.2", Globle.Lis_Port));
+            TcpClient client = new TcpClient("127.0.0.1", Globle.Lis_Port);
+            client.Client.Shutdown(SocketShutdown.Send);
+            client.ReceiveTimeout = 5000;
+            Assert.Equal(0, client.GetStream().Read(new byte[16], 0, 16));
+            client.Close();
         }
 
         [Fact]
