@@ -1882,6 +1882,11 @@ namespace UsbApp
 
         public void Order_Catcher(string[] Order_Set, int len)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<string[], int>(Order_Catcher), new object[] { Order_Set, len });
+                return;
+            }
             string order = Order_Set[0];
             switch (order)
             {
@@ -1906,7 +1911,6 @@ namespace UsbApp
                         break;
                     }
 
-                    Control.CheckForIllegalCrossThreadCalls = false;
                     string[] tmp = Order_Set[1].Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries);
                  
                     if ((Int32.Parse(tmp[1]) > 7) || (Int32.Parse(tmp[1]) < 0))
@@ -1944,7 +1948,6 @@ namespace UsbApp
                     ref_lvl.SelectedIndex = Int32.Parse(tmp[3]);
                     stop_button_Click(null, null);
                     stop_button.Enabled = true;
-                    Control.CheckForIllegalCrossThreadCalls = true;
                     break;
 
                 case "$Stop":
@@ -1971,10 +1974,8 @@ namespace UsbApp
                         break;
                     }
 
-                    Control.CheckForIllegalCrossThreadCalls = false;
                     stop_button_Click(null, null);
                     stop_button.Enabled = true;
-                    Control.CheckForIllegalCrossThreadCalls = true;
 
                     break;
             }

@@ -32,8 +32,7 @@ namespace UsbApp.Tests
             Globle.Lis_Port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             List<Sniffer> before = Snapshot<Sniffer>(f => true);
-            // Mono's message box disables the open forms of every thread; a remote command leaves
-            // cross-thread checks on.
+            // Mono's message box disables the open forms of every thread.
             Control.CheckForIllegalCrossThreadCalls = false;
             Thread = new Thread(delegate()
             {

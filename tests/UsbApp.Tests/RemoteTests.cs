@@ -28,9 +28,14 @@ namespace UsbApp.Tests
         {
             const string started = "Already started.Please stop running first.", stopped = "Already stopped.Ready for start.";
             Environment.SetEnvironmentVariable("ANALYZER_SIGNALS", "2440:-40");
+            int thread = 0;
+            EventHandler changed = delegate { thread = Thread.CurrentThread.ManagedThreadId; };
+            f.Ui(() => f.Get<Button>("stop_button").TextChanged += changed);
             int mark = f.Mark;
             f.Send("$Start||2440,1,0,6,0");
             Assert.True(AnalyzerFixture.Wait(() => f.Since(mark).Split(',').Length > 1500, 15));
+            f.Ui(() => f.Get<Button>("stop_button").TextChanged -= changed);
+            Assert.Equal(f.Thread.ManagedThreadId, thread);
             f.Send("$Start||2440,1,0,6,0");
             Assert.True(Answered(mark, started));
             f.Send("$Stop||");
