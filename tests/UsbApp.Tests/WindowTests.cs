@@ -20,6 +20,9 @@ namespace UsbApp.Tests
         [Fact]
         public void Start_traces_the_tone_in_front_of_the_analyzer()
         {
+            int mark = f.Mark;
+            f.StartFromWindow("2440:-40", "2440abc", 1);
+            Assert.True(AnalyzerFixture.Wait(() => f.Since(mark).Contains("Sorry but your settings are not acceptable. Refill please!! "), 5));
             f.StartFromWindow("2440:-40", "2440", 1);
             Assert.True(f.Sweeps(3));
             Assert.Equal(501, f.Ui(() => f.Form.cur_x.Count));
