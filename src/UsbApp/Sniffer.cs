@@ -764,7 +764,7 @@ namespace UsbApp
                                 //moving average--------------------------------------------------
                                 if (frame_cnt < 20)
                                 {
-                                    avg[sample_cnt] = (avg[sample_cnt] * (frame_cnt - 1) + rssi_val) / frame_cnt;
+                                    avg[sample_cnt] = (avg[sample_cnt] * frame_cnt + rssi_val) / (frame_cnt + 1);
                                     mvavg_buf[frame_cnt, sample_cnt] = rssi_val;
                                 }
                                 else
@@ -989,7 +989,7 @@ namespace UsbApp
                                 //moving average--------------------------------------------------
                                 if (frame_cnt < 20)
                                 {
-                                    avg[sample_cnt] = (avg[sample_cnt] * (frame_cnt - 1) + rssi_val) / frame_cnt;
+                                    avg[sample_cnt] = (avg[sample_cnt] * frame_cnt + rssi_val) / (frame_cnt + 1);
                                     mvavg_buf[frame_cnt, sample_cnt] = rssi_val;
                                 }
                                 else
@@ -1219,7 +1219,6 @@ namespace UsbApp
                             zGraph.f_Refresh();
 
                             min_den = 1; max_den = 1;
-                            frame_cnt++;
                             frame_cnt++;
                         }
                     }							

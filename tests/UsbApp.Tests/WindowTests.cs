@@ -80,6 +80,7 @@ namespace UsbApp.Tests
             f.Click("stop_button");
             string[] rows = File.ReadAllLines(file);
             Assert.Equal(AnalyzerFixture.CountSweeps(f.Since(mark)), rows.Length);
+            Assert.Equal(rows.Length, f.Ui(() => f.Form.frame_cnt));
             Assert.All(rows, row => Assert.Equal(501, row.Split(',').Length));
             Assert.Equal("Start", f.Ui(() => f.Get<Button>("stop_button").Text));
             string[] settings = { "Ext_ATT", "Center", "Span", "ref_lvl", "oversmpl" };
