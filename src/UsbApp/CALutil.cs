@@ -45,9 +45,7 @@ namespace UsbApp
                     {
                         if (x < 1649000000) cal_rslt[k] = cal_table[ref_indx, 6 + j] + (cal_table[ref_indx, 66] - cal_table[ref_indx, 6 + j]) * (x - x0) / 49000000;
                         if (x >= 1651000000) cal_rslt[k] = cal_table[ref_indx, 67] + (cal_table[ref_indx, 6 + j + 1] - cal_table[ref_indx, 67]) * (x - 1651000000) / 49000000;
-                        // Exactly 1649M keeps the plain section value from the general case, since
-                        // no branch here takes x == 1649M.
-                        if ((x > 1649000000) && (x < 1651000000)) cal_rslt[k] = cal_table[ref_indx, 66] + (cal_table[ref_indx, 67] - cal_table[ref_indx, 66]) * (x - 1649000000) / (2000000.0f);
+                        if ((x >= 1649000000) && (x < 1651000000)) cal_rslt[k] = cal_table[ref_indx, 66] + (cal_table[ref_indx, 67] - cal_table[ref_indx, 66]) * (x - 1649000000) / (2000000.0f);
                     }
                 }/* x<100M */
                 else

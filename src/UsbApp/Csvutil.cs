@@ -17,7 +17,7 @@ namespace UsbApp
         {
             // Fields are joined with commas and no quoting, so a field that holds a comma splits
             // into two on reading.
-            StreamWriter streamWriter = new StreamWriter(filePathName, append, Encoding.Default);
+            StreamWriter streamWriter = new StreamWriter(filePathName, append);
             foreach (string[] items in ls)
             {
                 streamWriter.WriteLine(string.Join(",", items));
