@@ -310,13 +310,13 @@ namespace UsbApp
             UnicodeEncoding encoding = new UnicodeEncoding();//"Unicode (UTF-16)"
             this.lb_message.Items.Insert(0, "Mini Spectrum Analyzer Connected");
 
-            HidD_GetManufacturerString(((HIDDevice)usb.SpecifiedDevice).GetHandle(), buf1, 32);
+            HidD_GetManufacturerString(usb.SpecifiedDevice.GetHandle(), buf1, 32);
             vender_str = encoding.GetString(buf1);
             vender_str = vender_str.Trim('\0');
-            HidD_GetProductString(((HIDDevice)usb.SpecifiedDevice).GetHandle(), buf2, 32);
+            HidD_GetProductString(usb.SpecifiedDevice.GetHandle(), buf2, 32);
             product_str = encoding.GetString(buf2);
             product_str = product_str.Trim('\0');
-            HidD_GetSerialNumberString(((HIDDevice)usb.SpecifiedDevice).GetHandle(), buf3, 32);
+            HidD_GetSerialNumberString(usb.SpecifiedDevice.GetHandle(), buf3, 32);
             serial_str = encoding.GetString(buf3);
 
             serial_str = serial_str.Trim('\0');
@@ -360,7 +360,7 @@ namespace UsbApp
 
             try
             {
-                HidD_SetFeature(((HIDDevice)usb.SpecifiedDevice).GetHandle(), stop_cmd_data, 32);
+                HidD_SetFeature(usb.SpecifiedDevice.GetHandle(), stop_cmd_data, 32);
             }
             catch (Exception Exc)
             {
@@ -391,7 +391,7 @@ namespace UsbApp
                     sys_cmd.stop_cmd.ID = 0x53;
                     sys_cmd.stop_cmd.Length = 3;
                     sys_cmd.stop_cmd.CMD = 0x85;
-                    HidD_SetFeature(((HIDDevice)usb.SpecifiedDevice).GetHandle(), stop_cmd_data, 32);
+                    HidD_SetFeature(usb.SpecifiedDevice.GetHandle(), stop_cmd_data, 32);
                     //-----------config parameters------------------
 
                     sys_cmd.cfg_data.ID = 0x53;
@@ -644,8 +644,8 @@ namespace UsbApp
                     zGraph.f_SetEnable(17, false);
                     zGraph.f_SetEnable(18, false);
 
-                    HidD_SetFeature(((HIDDevice)usb.SpecifiedDevice).GetHandle(), data, 32);
-                    HidD_SetFeature(((HIDDevice)usb.SpecifiedDevice).GetHandle(), start_cmd_data, 32);
+                    HidD_SetFeature(usb.SpecifiedDevice.GetHandle(), data, 32);
+                    HidD_SetFeature(usb.SpecifiedDevice.GetHandle(), start_cmd_data, 32);
                     running_state = true;
                 }
                 else
@@ -1479,7 +1479,7 @@ namespace UsbApp
 
             try
             {
-                HidD_SetFeature(((HIDDevice)usb.SpecifiedDevice).GetHandle(), stop_cmd_data, 32);
+                HidD_SetFeature(usb.SpecifiedDevice.GetHandle(), stop_cmd_data, 32);
             }
             catch (Exception Exc)
             {
@@ -1506,7 +1506,7 @@ namespace UsbApp
                 }
                 try
                 {
-                    HidD_SetFeature(((HIDDevice)usb.SpecifiedDevice).GetHandle(), stop_cmd_data, 32);
+                    HidD_SetFeature(usb.SpecifiedDevice.GetHandle(), stop_cmd_data, 32);
                 }
                 catch (Exception Exc)
                 {
