@@ -798,11 +798,11 @@ namespace UsbApp
                                 }
                                 else if (sample_cnt % 2 != 0 && (args.data[i] != 0))
                                 {
-                                    enrg_den[sample_cnt - 1, ((int)args.data[i]) - 1]++;
+                                    enrg_den[sample_cnt - 1, args.data[i] - 1]++;
                                 }
                                 else if (sample_cnt % 2 == 0 && (args.data[i] != 0))
                                 {
-                                    enrg_den[sample_cnt, (int)args.data[i] - 1]++;
+                                    enrg_den[sample_cnt, args.data[i] - 1]++;
                                 }
                                 rowStringArray[sample_cnt] = rssi_val.ToString();
                                 sample_cnt++;
@@ -1013,7 +1013,7 @@ namespace UsbApp
                                 max_y.Insert(sample_cnt, max[sample_cnt]);
 
                                 // energy density
-                                enrg_den[sample_cnt, (int)args.data[i]]++;
+                                enrg_den[sample_cnt, args.data[i]]++;
 
                                 rowStringArray[sample_cnt] = rssi_val.ToString();
                                 sample_cnt++;
@@ -1119,8 +1119,8 @@ namespace UsbApp
                                 max_y.Add(rssi_val);
                                 max_x.Add(start_val + (step_val * sample_cnt));
 
-                                enrg_den[sample_cnt, (int)args.data[i]]++;
-                                enrg_color[sample_cnt, (int)args.data[i]] = 1;
+                                enrg_den[sample_cnt, args.data[i]]++;
+                                enrg_color[sample_cnt, args.data[i]] = 1;
                                 rowStringArray[sample_cnt] = rssi_val.ToString();
 
                                 sample_cnt++;
@@ -1186,8 +1186,8 @@ namespace UsbApp
                                 max_y.Add(rssi_val);
                                 max_x.Add(start_val + (step_val * sample_cnt));
 
-                                enrg_den[sample_cnt, (int)args.data[i]]++;
-                                enrg_color[sample_cnt, (int)args.data[i]] = 1;
+                                enrg_den[sample_cnt, args.data[i]]++;
+                                enrg_color[sample_cnt, args.data[i]] = 1;
                                 rowStringArray[sample_cnt] = rssi_val.ToString();
 
                                 sample_cnt++;
