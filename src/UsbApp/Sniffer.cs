@@ -522,8 +522,8 @@ namespace UsbApp
                             break;
                     }
                     sys_cmd.cfg_data.oversmplrate = oversmpl_val;
-                    data[0] = 0x53;
-                    data[1] = 0x10;
+                    data[0] = sys_cmd.cfg_data.ID;
+                    data[1] = sys_cmd.cfg_data.CMD;
                     data[2] = sys_cmd.cfg_data.Length;
 
                     Byte[] b1 = BitConverter.GetBytes(sys_cmd.cfg_data.Start_freq);
