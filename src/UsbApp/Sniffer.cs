@@ -1247,7 +1247,7 @@ namespace UsbApp
 
             stopped = false;
 
-            if (float.TryParse(Center.Text, out center_val) && (float.Parse(Center.Text) - (0.5) * float.Parse(Span.Text) >= 0) && (float.Parse(Center.Text) + (0.5) * float.Parse(Span.Text) <= 5400))
+            if (float.TryParse(Center.Text, out center_val) && (center_val - (0.5) * float.Parse(Span.Text) >= 0) && (center_val + (0.5) * float.Parse(Span.Text) <= 5400))
             {
                 if ((Int32.Parse(Span.Text) == 1000) || (Int32.Parse(Span.Text) == 500))
                 {
