@@ -164,7 +164,7 @@ namespace UsbApp.Tests
             });
             reader.IsBackground = true;
             reader.Start();
-            Wait(() => Ui(() => Get<Socket>("Lis_socket") != null), 10);
+            Until(() => Get<Socket>("Lis_socket") != null, 10);
         }
 
         public int Mark
